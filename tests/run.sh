@@ -14,12 +14,12 @@ trap 'kill -9 $app $tray 2>/dev/null; rm -rf "$work"' EXIT
 
 waitfor() { for _ in $(seq 50); do eval "$1" && return 0; sleep 0.2; done; echo "  timed out: $1"; return 1; }
 listening() { ss -ltn "sport = :$1" | grep -q LISTEN; }
-# start フォルダ ポート [tray]: そのフォルダで起動し、ポートが開くまで待つ
+# start フォルダ ポート [tray]: そのフォルダで起動し、ポートが開いて窓が出るまで待つ
 start() {
 	mkdir -p "$1"
 	if [ -n "${3:-}" ]; then trayer >/dev/null 2>&1 & tray=$!; waitfor 'xdotool search --name "^panel$" >/dev/null' || return 1; fi
 	(cd "$1" && exec mono "$exe") >/dev/null 2>&1 & app=$!
-	waitfor "listening $2"
+	waitfor "listening $2" && waitfor "shown 1"
 }
 finish() { kill -9 $app $tray 2>/dev/null; wait $app $tray 2>/dev/null; app= tray=; }
 # ring ポート 文字 エンコード: 送って返事を表示する
@@ -59,7 +59,7 @@ test_start_again() {
 	waitfor '[ "$(boxes)" = 1 ]' && rings 51201 もしもし euc-jp
 }
 test_hide_and_show() {
-	start "$work/hide" 51201 tray && shown 1 &&
+	start "$work/hide" 51201 tray &&
 	click "$(window 隠す)" && waitfor 'shown 0' &&
 	traymenu 1 && waitfor 'shown 1'
 }
