@@ -9,8 +9,8 @@ exe=$src/bin/Release/net48/phpserver.exe
 # 画面に最初から入っている返事の文字とメッセージボックスの最大数
 reply=$(sed -n 's/.*textBox1\.Text = "\(.*\)";/\1/p' "$src/Form1.Designer.cs")
 max=$(sed -n 's/.*textBox3\.Text = "\(.*\)";/\1/p' "$src/Form1.Designer.cs")
-work=$(mktemp -d) app= tray= pass=0 fail=0
-trap 'kill -9 $app $tray 2>/dev/null; rm -rf "$work"' EXIT
+work=$(mktemp -d) app= tray= busy= pass=0 fail=0
+trap 'kill -9 $app $tray $busy 2>/dev/null; rm -rf "$work"' EXIT
 
 waitfor() { for _ in $(seq 50); do eval "$1" && return 0; sleep 0.2; done; echo "  timed out: $1"; return 1; }
 listening() { ss -ltn "sport = :$1" | grep -q LISTEN; }
@@ -18,16 +18,19 @@ listening() { ss -ltn "sport = :$1" | grep -q LISTEN; }
 start() {
 	mkdir -p "$1"
 	if [ -n "${3:-}" ]; then trayer >/dev/null 2>&1 & tray=$!; waitfor 'xdotool search --name "^panel$" >/dev/null' || return 1; fi
-	(cd "$1" && exec mono "$exe") >/dev/null 2>&1 & app=$!
+	# Mono の X の入力メソッドは、別のスレッドが同時に窓を作ると落ちることがあるので使わない
+	(cd "$1" && MONO_WINFORMS_XIM_STYLE=disabled exec mono "$exe") >/dev/null 2>&1 & app=$!
 	waitfor "listening $2" && waitfor "shown 1"
 }
-finish() { kill -9 $app $tray 2>/dev/null; wait $app $tray 2>/dev/null; app= tray=; }
+finish() { kill -9 $app $tray $busy 2>/dev/null; wait $app $tray $busy 2>/dev/null; app= tray= busy=; }
 # ring ポート 文字 エンコード: 送って返事を表示する
 ring() { printf %s "$2" | iconv -t "$3" | nc -N -w 5 localhost "$1" | iconv -f "$3"; }
 rings() { local got; got=$(ring "$@"); [ "$got" = "$want"$'\r' ] || { echo "  '$2' got '$got'"; return 1; }; }
+# reset ポート: つないで何も送らず、返事の前に RST で切る
+reset() { python3 -c 'import socket,struct,sys,time; s=socket.create_connection(("localhost",int(sys.argv[1]))); time.sleep(0.3); s.setsockopt(socket.SOL_SOCKET,socket.SO_LINGER,struct.pack("ii",1,0)); s.close()' "$1"; }
 boxes() { xdotool search --name '^OK$' 2>/dev/null | wc -l; }
-# Mono の libgdiplus は複数のスレッドが同時にメッセージボックスを作ると落ちるので、1 つずつ鳴らす
-bell() { rings "$@" && waitfor "[ \"\$(boxes)\" = $4 ]"; }
+# Mono の libgdiplus は複数のスレッドが同時にメッセージボックスを作ると落ちるので、1 つずつ鳴らし、描き終わるのを待つ
+bell() { rings "$@" && waitfor "[ \"\$(boxes)\" = $4 ]" && sleep 0.5; }
 window() { xwininfo -root -tree | awk -v n="\"$1\":" '$2 == n { print $1; exit }'; }
 shown() { [ "$(xdotool search --onlyvisible --name '^start$' | wc -l)" = "$1" ]; }
 click() { xdotool mousemove --window "$1" 10 "${2:-10}"; sleep 0.3; xdotool click 1; }
@@ -41,7 +44,8 @@ traymenu() {
 test_ring() {
 	start "$work/ring" 51201 && want=$reply &&
 	waitfor '[ -n "$(window 待ってます（起動中）。)" ]' &&
-	bell 51201 こんにちは euc-jp 1 && bell 51201 ごめんください euc-jp 2 && bell 51201 '' euc-jp 3
+	bell 51201 こんにちは euc-jp 1 && reset 51201 && waitfor '[ "$(boxes)" = 2 ]' && sleep 0.5 &&
+	bell 51201 ごめんください euc-jp 3 && bell 51201 '' euc-jp 4
 }
 test_settings() {
 	mkdir -p "$work/settings" && printf '51299\nutf-8\n' > "$work/settings/settei.txt" &&
@@ -54,8 +58,11 @@ test_popup_limit() {
 	rings 51201 もう一回 euc-jp && rings 51201 さらに euc-jp && sleep 1 && [ "$(boxes)" = "$max" ]
 }
 test_start_again() {
-	start "$work/again" 51201 && want=$reply &&
-	click "$(xdotool search --onlyvisible --name '^start$')" &&
+	# ポートがふさがっていれば知らせて、空いてから start で起動できる
+	nc -l 51201 >/dev/null 2>&1 & busy=$!
+	start "$work/again" 51201 && want=$reply && waitfor '[ "$(boxes)" = 1 ]' && sleep 0.5 && click "$(xdotool search --name '^OK$')" &&
+	waitfor '[ "$(boxes)" = 0 ]' && { kill $busy; wait $busy; busy=; } 2>/dev/null && click "$(xdotool search --onlyvisible --name '^start$')" &&
+	waitfor 'listening 51201' && click "$(xdotool search --onlyvisible --name '^start$')" &&
 	waitfor '[ "$(boxes)" = 1 ]' && rings 51201 もしもし euc-jp
 }
 test_hide_and_show() {

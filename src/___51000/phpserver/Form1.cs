@@ -59,7 +59,7 @@ namespace phpserver
 		{
 			try{
 				thread.Abort();					//通信用スレッドの削除
-				temp.Abort();					//メッセージBOXを出すスレッドの削除　例外は発生するみたいです。（とても小さな例外です）その例外を防ぐ為の処置です。
+				if(temp!=null) temp.Abort();		//メッセージBOXを出すスレッドの削除　例外は発生するみたいです。（とても小さな例外です）その例外を防ぐ為の処置です。
 				listener.Stop();				//通信を中止
 			}catch(Exception){}
 			if( disposing )
@@ -146,7 +146,13 @@ namespace phpserver
 		//ーーーーーーーーーーサーバーの部分ーーーーーーーーーー
 		private void serverstart(){
 			listener=new TcpListener(port);		//ポート番号を設定
-			listener.Start();					//サーバーの開始（信号待ち）
+			try{
+				listener.Start();				//サーバーの開始（信号待ち）
+			}catch(Exception){
+				serverbool=false;				//ポートが使えないので起動できません
+				MessageBox.Show("ポート"+port+"を開けませんでした。","WebBELL",MessageBoxButtons.OK, MessageBoxIcon.Error);
+				return;
+			}
 			while(boo==true){					//whileで通信を繰り返し受け取る
 				
 				TcpClient client = listener.AcceptTcpClient();		//通信を受け取る
@@ -167,9 +173,11 @@ namespace phpserver
 				}
 
 				//ほかのPCに返事する
-				string d=(textBox1.Text+"\r\n");											
+				string d=((textBox1.InvokeRequired ? (string)textBox1.Invoke(new Func<string>(() => textBox1.Text)) : textBox1.Text)+"\r\n");											
 				byte[] sendBytes=Encoding.GetEncoding(enc).GetBytes(d);
-				nwf.Write(sendBytes,0,sendBytes.Length);
+				try{
+					nwf.Write(sendBytes,0,sendBytes.Length);
+				}catch(Exception){}							//返事する前に切られた
 
 				//メッセージBOXを出すスレッドを起動。
 				//（メッセージBOXを出すスレッドは確認ボタンを押すまで安定して動作しないらしい。なのでこれで大丈夫らしい。）
