@@ -30,7 +30,8 @@ rings() { local got; got=$(ring "$@"); [ "$got" = "$want"$'\r' ] || { echo "  '$
 reset() { python3 -c 'import socket,struct,sys,time; s=socket.create_connection(("localhost",int(sys.argv[1]))); time.sleep(0.3); s.setsockopt(socket.SOL_SOCKET,socket.SO_LINGER,struct.pack("ii",1,0)); s.close()' "$1"; }
 boxes() { xdotool search --name '^OK$' 2>/dev/null | wc -l; }
 # Mono の libgdiplus は複数のスレッドが同時にメッセージボックスを作ると落ちるので、1 つずつ鳴らし、描き終わるのを待つ
-bell() { rings "$@" && waitfor "[ \"\$(boxes)\" = $4 ]" && sleep 0.5; }
+opened() { waitfor "[ \"\$(boxes)\" = $1 ]" && sleep 0.5; }
+bell() { rings "$@" && opened "$4"; }
 window() { xwininfo -root -tree | awk -v n="\"$1\":" '$2 == n { print $1; exit }'; }
 shown() { [ "$(xdotool search --onlyvisible --name '^start$' | wc -l)" = "$1" ]; }
 click() { xdotool mousemove --window "$1" 10 "${2:-10}"; sleep 0.3; xdotool click 1; }
@@ -44,7 +45,7 @@ traymenu() {
 test_ring() {
 	start "$work/ring" 51201 && want=$reply &&
 	waitfor '[ -n "$(window 待ってます（起動中）。)" ]' &&
-	bell 51201 こんにちは euc-jp 1 && reset 51201 && waitfor '[ "$(boxes)" = 2 ]' && sleep 0.5 &&
+	bell 51201 こんにちは euc-jp 1 && reset 51201 && opened 2 &&
 	bell 51201 ごめんください euc-jp 3 && bell 51201 '' euc-jp 4
 }
 test_settings() {
@@ -60,10 +61,10 @@ test_popup_limit() {
 test_start_again() {
 	# ポートがふさがっていれば知らせて、空いてから start で起動できる
 	nc -l 51201 >/dev/null 2>&1 & busy=$!
-	start "$work/again" 51201 && want=$reply && waitfor '[ "$(boxes)" = 1 ]' && sleep 0.5 && click "$(xdotool search --name '^OK$')" &&
+	start "$work/again" 51201 && want=$reply && opened 1 && click "$(xdotool search --name '^OK$')" &&
 	waitfor '[ "$(boxes)" = 0 ]' && { kill $busy; wait $busy; busy=; } 2>/dev/null && click "$(xdotool search --onlyvisible --name '^start$')" &&
 	waitfor 'listening 51201' && click "$(xdotool search --onlyvisible --name '^start$')" &&
-	waitfor '[ "$(boxes)" = 1 ]' && rings 51201 もしもし euc-jp
+	opened 1 && rings 51201 もしもし euc-jp
 }
 test_hide_and_show() {
 	start "$work/hide" 51201 tray &&
