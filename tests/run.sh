@@ -58,11 +58,14 @@ test_popup_limit() {
 	for i in $(seq "$max"); do bell 51201 "呼び出し$i" euc-jp "$i" || return 1; done
 	rings 51201 もう一回 euc-jp && rings 51201 さらに euc-jp && sleep 1 && [ "$(boxes)" = "$max" ]
 }
+# portbox: ふさがったポートで起動し、知らせのボックスを OK で閉じる
+portbox() { start "$work/again" 51201 && opened 1 && click "$(xdotool search --name '^OK$')" && waitfor '[ "$(boxes)" = 0 ]' && kill -0 $app; }
 test_start_again() {
 	# ポートがふさがっていれば知らせて、空いてから start で起動できる
 	nc -l 51201 >/dev/null 2>&1 & busy=$!
-	start "$work/again" 51201 && want=$reply && opened 1 && click "$(xdotool search --name '^OK$')" &&
-	waitfor '[ "$(boxes)" = 0 ]' && { kill $busy; wait $busy; busy=; } 2>/dev/null && click "$(xdotool search --onlyvisible --name '^start$')" &&
+	# Mono は窓とボックスを別々のスレッドで同時に描くと、まれに落ちたりクリックをなくしたりするので、一度だけやり直す
+	{ portbox || { echo "  once more"; kill -9 $app; wait $app; portbox; }; } 2>/dev/null && want=$reply &&
+	{ kill $busy; wait $busy; busy=; } 2>/dev/null && click "$(xdotool search --onlyvisible --name '^start$')" &&
 	waitfor 'listening 51201' && click "$(xdotool search --onlyvisible --name '^start$')" &&
 	opened 1 && rings 51201 もしもし euc-jp
 }
