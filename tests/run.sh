@@ -3,7 +3,7 @@
 # TCP のクライアントとマウス操作（xdotool）で人と同じように使います。
 set -u
 [ -n "${WEBBELL_XVFB:-}" ] || exec env WEBBELL_XVFB=1 xvfb-run -a -s '-screen 0 1024x768x24' bash "$0" "$@"
-src=$(cd "$(dirname "$0")/../src/___51000/phpserver" && pwd)
+src=$(cd "$(dirname "$0")/../src/phpserver" && pwd)
 dotnet build "$src" -c Release -nologo -v q >/dev/null || { echo "build failed"; echo "0 passed, 1 failed"; exit 1; }
 exe=$src/bin/Release/net48/phpserver.exe
 # 画面に最初から入っている返事の文字とメッセージボックスの最大数
