@@ -35,7 +35,7 @@ namespace phpserver
 		private TcpListener listener;		//ポート番号を設定
 		private Thread thread;
 		private Thread temp;
-		private bool boo=true;
+		private bool listening=true;
 		private bool serverbool=false;
 
 		private string welcome;				//welcomeメッセージ格納の為
@@ -132,7 +132,7 @@ namespace phpserver
 		// ーーーーーーーーーー通信停止ーーーーーーーーーー
 		private void stopserver(){
 			try{
-				boo=false;											//サーバーを停止
+				listening=false;											//サーバーを停止
 				thread.Abort();									//通信用スレッドの削除
 				temp.Abort();									//メッセージBOXを出すスレッドの削除　例外は発生するみたいです。（とても小さな例外です）その例外を防ぐ為の処置です。
 
@@ -153,7 +153,7 @@ namespace phpserver
 				MessageBox.Show("ポート"+port+"を開けませんでした。","WebBELL",MessageBoxButtons.OK, MessageBoxIcon.Error);
 				return;
 			}
-			while(boo==true){					//whileで通信を繰り返し受け取る
+			while(listening==true){					//whileで通信を繰り返し受け取る
 				
 				TcpClient client = listener.AcceptTcpClient();		//通信を受け取る
 				NetworkStream nwf=client.GetStream();				//Inputを待ち受け文字を取り込みます
