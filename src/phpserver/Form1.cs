@@ -34,7 +34,7 @@ namespace phpserver
 
 		private TcpListener listener;		//ポート番号を設定
 		private Thread thread;
-		private Thread temp;
+		private Thread messageboxthread;
 		private bool listening=true;
 		private bool serverbool=false;
 
@@ -59,7 +59,7 @@ namespace phpserver
 		{
 			try{
 				thread.Abort();					//通信用スレッドの削除
-				if(temp!=null) temp.Abort();		//メッセージBOXを出すスレッドの削除　例外は発生するみたいです。（とても小さな例外です）その例外を防ぐ為の処置です。
+				if(messageboxthread!=null) messageboxthread.Abort();		//メッセージBOXを出すスレッドの削除　例外は発生するみたいです。（とても小さな例外です）その例外を防ぐ為の処置です。
 				listener.Stop();				//通信を中止
 			}catch(Exception){}
 			if( disposing )
@@ -134,7 +134,7 @@ namespace phpserver
 			try{
 				listening=false;											//サーバーを停止
 				thread.Abort();									//通信用スレッドの削除
-				temp.Abort();									//メッセージBOXを出すスレッドの削除　例外は発生するみたいです。（とても小さな例外です）その例外を防ぐ為の処置です。
+				messageboxthread.Abort();									//メッセージBOXを出すスレッドの削除　例外は発生するみたいです。（とても小さな例外です）その例外を防ぐ為の処置です。
 
 			}catch(Exception){}
 			try{
