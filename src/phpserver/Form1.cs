@@ -162,7 +162,7 @@ namespace phpserver
 				string str;
 				int length;
 				try{
-					length=nwf.Read(buf,0,128);					//文字を読み込む
+					length=nwf.Read(buf,0,buf.Length);					//文字を読み込む
 					if(length==0 || length==1){						//何も取り込んでないならば、or変な文字を取り込んだら、”誰か来ました！！”と文字を形成
 						str="誰か来ました！！";
 					}else{
