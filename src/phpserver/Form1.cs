@@ -72,7 +72,6 @@ namespace phpserver
 			base.Dispose( disposing );
 		}
 
-		#region Windows フォーム デザイナで生成されたコード
 		/// <summary>
 		/// メイン エントリ ポイントです。
 		/// </summary>
@@ -81,7 +80,6 @@ namespace phpserver
 		{
 			Application.Run(new Form1());
 		}
-		#endregion
 
 		//ーーーーーーーーーーーーーーstartボタンが押されたら起動ーーーーーーーーーーーーーー
 		private void button1_Click(object sender, System.EventArgs e)
